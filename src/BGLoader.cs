@@ -17,7 +17,7 @@ public class BGLoader : MonoBehaviour {
 		// Easy mode shows _Sprites[0], every other mode _Sprites[1], so two sprites are needed.
 		if (_Renderer != null) {
 			//if GameDifficulty is easy
-			if(GameVariable.Game_Mode == GameVariable.GAME_DIFFICULTY.GAME_EASY){
+			if(GameVariable.Game_Mode == eModeType.MODE_NORMAL){
 
 			   _Renderer.sprite = _Sprites [0];
 

@@ -13,7 +13,7 @@ public class BetMenu : GUIItemsManager {
 
 	public GameObject _goFreeChips;
 	public GameObject _ScoreText;
-    public ScrollSnapper _ScrollSnapper;
+    public ScrollRectSnap _ScrollSnapper;
     public Button _BetDecreaseButton;
     public Button _BetIncreaseButton;
     int miCustomBetIndex = 0;
@@ -53,7 +53,7 @@ public class BetMenu : GUIItemsManager {
 
 			case "PlayBtn":
                     CEffectsPlayer.Instance.Play (Common.SFX_ButtonClick);
-                    UpdateBetAmount(_ScrollSnapper._CurrentPageIndex);
+                    UpdateBetAmount(_ScrollSnapper.getCurrentIndex());
 
                     // UpdateBetAmount must run first, since Game_Entry is only set there from the
                     // page currently shown.

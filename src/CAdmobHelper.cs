@@ -201,3 +201,8 @@ public class CAdmobHelper : MonoBehaviour
         mMessage = "Interstitial Failed to load: " + args.Message;
     }
 }
+
+public enum eAdMobHelperBannerPosition
+{
+    TOP_CENTER,
+}

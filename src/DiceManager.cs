@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
+using Assets.Scripts.EventHandler;
 
 public class DiceManager : MonoBehaviour 
 {
@@ -396,6 +397,11 @@ public class DiceManager : MonoBehaviour
 				}
 				
 			}
+		}
+		else
+		{
+			// Nothing kept scores, so an earlier valid pick no longer counts.
+			gameObject.GetComponent<RollManager>().eRollStatus = RollStatus.eROLL_COMPLELTE;
 		}
 		
 		

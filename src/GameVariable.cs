@@ -10,6 +10,8 @@ public enum eGameState
 	e_PAUSE,
 	e_GAMEOVER,
 	e_WIN,
+	GAME_STATE_PLAY = e_GAME,
+	GAME_STATE_PAUSE = e_PAUSE,
 }
 
 public enum eModeType
@@ -19,6 +21,9 @@ public enum eModeType
 	e_REVERSE_BOXING,
 	e_FIVE_DICES,
 	e_SINGLE_TILE,
+	// As the "GameMode" pref stores them: 1 free, 2 bet.
+	MODE_NORMAL = 1,
+	MODE_BET = 2,
 }
 
 public enum eBetType
@@ -26,6 +31,48 @@ public enum eBetType
 	e_LOW,
 	e_MID,
 	e_HIGH,
+	// BetMenu's pages, in their order.
+	BET_WINTER_CLUB = 0,
+	BET_DOWNTOWN,
+	BET_BEACH_HOUSE,
+	BET_TOKYO_CITY,
+	BET_VEGAS_CASINO,
+	BET_HIDEOUT_CAFE,
+	BET_DOUBLE_CHIPS,
+}
+
+/// <summary>
+/// A scoring group found by TileManager.CheckFarkleCondition.
+/// </summary>
+public struct stPairValue
+{
+	public int iPairType;
+	public int iPairValue;
+	public int iProcessedDiceNo;
+}
+
+/// <summary>
+/// Pair types of CheckFarkleCondition: N equal dice are type N.
+/// </summary>
+public enum eFarkle
+{
+	StrightFarkle = 7,
+	TripleTriplePairSame = 8,
+}
+
+/// <summary>
+/// The same pair types as DiceManager scores them.
+/// </summary>
+public enum eFarklie
+{
+	TRIPLE_GLASS_ONES = 1,	// a single 1: 100
+	DOUBLE_GLASS_ONES = 2,	// a single 5: 50
+	THREE_OF_A_KIND = 3,
+	FOUR_OF_A_KIND = 4,
+	FIVE_OF_A_KIND = 5,
+	SIX_OF_A_KIND = 6,
+	GLASS_FARKLIE = eFarkle.StrightFarkle,	// 1500
+	FARKLIE = eFarkle.TripleTriplePairSame,	// 750
 }
 
 public class GameVariable

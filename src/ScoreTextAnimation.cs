@@ -49,8 +49,8 @@ public class ScoreTextAnimation : MonoBehaviour
         // destroyed on completion.
         var mainSeq = CSequence.SequenceWithActions(moveAndFadeOut, callback1);
 
-        CActionSet set = CActionSet.CreateWithMainAction(mainSeq, Animationcomplete, eActionUpdateMode.Update, eActionTimeMode.FPSDependant);
-        CSharedActionsHandler.Instance.RunActionSet(set);
+        mSet = CActionSet.CreateWithMainAction(mainSeq, Animationcomplete, eActionUpdateMode.Update, eActionTimeMode.FPSDependant);
+        CSharedActionsHandler.Instance.RunActionSet(mSet);
     }
 
     void Animationcomplete()

@@ -182,6 +182,13 @@ public class ScrollRectSnap : MonoBehaviour
         SetCurrentActiveGame(minButtonNum);
         _goBetMenu.GetComponent<BetMenu>().UpdateBetAmount(minButtonNum);
       }
+    /// <summary>
+    /// Moves the panel to that page; Update then settles on it. Called after Start.
+    /// </summary>
+    public void SetPageIndex(int index)
+    {
+        panel.anchoredPosition = new Vector2(-index * 675, 0f);
+    }
     public int getCurrentIndex()
     {
         return curIndex;

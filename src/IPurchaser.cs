@@ -1,0 +1,24 @@
+/// <summary>
+/// Receives the store's results from Purchaser.
+/// </summary>
+public interface IPurchaser
+{
+	void PurchaseSuccessful(string productID, ePurchaseItemType itemType);
+	void PurchaseFailed(string productID, string data);
+	void RestoreSuccessful(string data);
+	void RestoreFailed(string data);
+}
+
+public enum ePurchaseItemType
+{
+	Consumable,
+	NonConsumable,
+	Subscription,
+	UnIdentifiable,
+}
+
+public enum ePurchaseStore
+{
+	GooglePlay,
+	AppleAppStore,
+}
