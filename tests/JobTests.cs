@@ -30,18 +30,35 @@ public class JobTests
 	}
 
 	[Fact]
+	public void Launch_KeyASkipsTheLogoAndKeepsAReturningPlayersPrefs()
+	{
+		if (Game.Isolate(this))
+			return;
+		Game.Launch(delegate() {
+			PlayerPrefs.SetInt("FirstTime", 1);
+			PlayerPrefs.SetInt("ChipsCount", 777);
+		}, 0.1f);
+		Game.Do("key A", "wait 0.5");
+		Assert.Contains("ChipsTxt: 777", Game.Show());
+		Assert.False(PlayerPrefs.HasKey("RateCount"));
+	}
+
+	[Fact]
 	public void FreeGame_PlaysTenTurnsToGameOver()
 	{
 		if (Game.Isolate(this))
 			return;
 		Game.Launch();
 		Game.StartFreeGame(4);
-		Assert.Contains("TopScore: Best : 0", Game.Show());
+		string shown = Game.Show();
+		Assert.Contains("TopScore: Best : 0", shown);
+		Assert.Contains("[music] GameTune", shown);
+		Assert.Equal("FreeModeBG", GameObject.Find("BG").GetComponent<SpriteRenderer>().sprite.name);
 		Game.Roll();
 		Game.KeepScoring();
 		Assert.Contains("Turn1: 250", Game.Show());
 		Game.PlayToGameOver();
-		string shown = Game.Show();
+		shown = Game.Show();
 		int iScore = Game.Score.GetTotalScore();
 		Assert.Contains("[GameOver]", shown);
 		Assert.Contains("Score: " + iScore, shown);
@@ -66,6 +83,7 @@ public class JobTests
 		Assert.Contains("TopScore: Target : 8000", shown);
 		Assert.Contains("BetAmount: Bet : 2000", shown);
 		Assert.Contains("PrizeAmount: Prize : 12000", shown);
+		Assert.Equal("BetModeBG", GameObject.Find("BG").GetComponent<SpriteRenderer>().sprite.name);
 		Game.PlayToGameOver();
 		shown = Game.Show();
 		Assert.True(Game.Score.GetTotalScore() < 8000);
@@ -74,6 +92,7 @@ public class JobTests
 		Assert.Equal(0, Game.Pref("ChipsCount"));
 		foreach (string strButton in new[] { "PlayAgain", "Home", "Shop", "FreeChipsBtn", "LeaderBoard" })
 			Assert.Contains("<" + strButton + ">", shown);
+		Assert.Contains("[NotEnoughChipPopUp]", Game.Do("tap PlayAgain", "wait 0.5", "show"));
 	}
 
 	[Fact]

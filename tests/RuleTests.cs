@@ -128,6 +128,16 @@ public class RuleTests
 			return;
 		Game.Launch();
 		Game.Do("tap BetModeBtn", "wait 1.5");
+		// Next from TokyoCity goes round the seven tables.
+		int[][] tables = new int[7][];
+		for (int i = 0; i < 7; i++)
+		{
+			Game.Do("tap Next");
+			tables[i] = new[] { GameVariable.Game_Entry, GameVariable.Target_Score, GameVariable.Game_Prize };
+		}
+		Assert.Equal(new[] { 2500, 3000, 100, 500, 1000, 1500, 2000 }, tables.Select(t => t[0]));
+		Assert.Equal(new[] { 9000, 10000, 8000, 5000, 6000, 7000, 8000 }, tables.Select(t => t[1]));
+		Assert.Equal(new[] { 25000, 60000, 200, 750, 2000, 6000, 12000 }, tables.Select(t => t[2]));
 		string[] steps = Enumerable.Range(0, 8).Select(i => Game.Do("tap IncreaseBet", "show").Split('\n').First(l => l.Contains("BetChipsTxt"))).ToArray();
 		Assert.Equal(new[] { 500, 1000, 2000, 4000, 8000, 15000, 30000, 30000 }, steps.Select(l => int.Parse(l.Split(": ")[1])));
 		Assert.Contains("<IncreaseBet> (off)", Game.Show());
