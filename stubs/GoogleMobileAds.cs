@@ -13,7 +13,6 @@ namespace GoogleMobileAds.Api
 	public enum AdPosition
 	{
 		Top,
-		Bottom,
 	}
 
 	public class AdRequest

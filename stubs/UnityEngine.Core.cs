@@ -329,8 +329,6 @@ namespace UnityEngine
 
 		public static void LogWarning(object message) { Player.Print("Warning: " + message); }
 
-		public static void LogError(object message) { Player.Print("Error: " + message); }
-
 		public static void DrawLine(Vector3 start, Vector3 end) { Player.Print("DrawLine " + start + " -> " + end); }
 	}
 
@@ -338,7 +336,6 @@ namespace UnityEngine
 	{
 		OSXPlayer = 1,
 		IPhonePlayer = 8,
-		Android = 11,
 		LinuxPlayer = 13,
 	}
 
@@ -377,7 +374,6 @@ namespace UnityEngine
 	{
 		None = 0,
 		Escape = 27,
-		Space = 32,
 		A = 97,
 	}
 

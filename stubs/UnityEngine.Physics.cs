@@ -183,7 +183,6 @@ namespace UnityEngine
 	/// </summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 
 		public static Camera main

@@ -17,26 +17,16 @@ namespace UnityEngine.Purchasing
 	public enum PurchaseProcessingResult
 	{
 		Complete,
-		Pending,
 	}
 
 	public enum InitializationFailureReason
 	{
 		PurchasingUnavailable,
-		NoProductsAvailable,
-		AppNotKnown,
 	}
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		ExistingPurchasePending,
-		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelled,
 		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown,
 	}
 
 	public interface IPurchasingModule { }
@@ -93,7 +83,6 @@ namespace UnityEngine.Purchasing
 	{
 		public string id { get; internal set; }
 		public string storeSpecificId { get; internal set; }
-		public ProductType type { get; internal set; }
 	}
 
 	public class ProductMetadata
@@ -128,7 +117,7 @@ namespace UnityEngine.Purchasing
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
 		{
-			ProductDefinition definition = new ProductDefinition { id = id, storeSpecificId = id, type = type };
+			ProductDefinition definition = new ProductDefinition { id = id, storeSpecificId = id };
 			mProducts.mProducts.Add(new Product { definition = definition, metadata = new ProductMetadata { localizedPriceString = UnityPurchasing.Price }, availableToPurchase = true });
 			return this;
 		}

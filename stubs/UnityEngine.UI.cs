@@ -74,11 +74,9 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		public float minValue;
-		public float maxValue = 1f;
 		[SerializeField] float mfValue;
 
-		public float value { get { return mfValue; } set { mfValue = Mathf.Clamp(value, minValue, maxValue); } }
+		public float value { get { return mfValue; } set { mfValue = Mathf.Clamp01(value); } }
 	}
 
 	public class ScrollRect : MonoBehaviour
