@@ -23,16 +23,13 @@ public class CSocialHandler : MonoBehaviour
 
 	public void Initialize()
 	{
-		if (!Social.localUser.authenticated)
-			Social.localUser.Authenticate(delegate(bool success) {
-				Debug.Log("Signed in: " + success);
-			});
+		Social.localUser.Authenticate(delegate(bool success) {
+			Debug.Log("Signed in: " + success);
+		});
 	}
 
 	public void ReportScore(long lScore, string strBoardId, System.Action<bool> callback)
 	{
-		if (!Social.localUser.authenticated)
-			return;
 		Social.ReportScore(lScore, strBoardId, delegate(bool success) {
 			if (callback != null)
 				callback(success);

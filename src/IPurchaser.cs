@@ -5,8 +5,6 @@ public interface IPurchaser
 {
 	void PurchaseSuccessful(string productID, ePurchaseItemType itemType);
 	void PurchaseFailed(string productID, string data);
-	void RestoreSuccessful(string data);
-	void RestoreFailed(string data);
 }
 
 public enum ePurchaseItemType

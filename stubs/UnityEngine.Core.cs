@@ -67,8 +67,6 @@ namespace UnityEngine
 			(go is GameObject ? go : ((Component)target).mGameObject).mbKeep = true;
 		}
 
-		public static Object Instantiate(Object original) { return Player.Clone(original); }
-
 		public static T Instantiate<T>(T original) where T : Object { return (T)Player.Clone(original); }
 	}
 
@@ -189,13 +187,9 @@ namespace UnityEngine
 
 		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 
-		public Component GetComponent(Type t) { return mGameObject.GetComponent(t); }
-
 		public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
 
 		public T[] GetComponents<T>() { return mGameObject.mComponents.FindAll(c => !c.mbDestroyed && c is T).ConvertAll(c => (T)(object)c).ToArray(); }
-
-		public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 	}
@@ -258,8 +252,6 @@ namespace UnityEngine
 		public Transform parent { get { return mParent; } set { SetParent(value, true); } }
 
 		public Transform root { get { return (object)mParent == null ? this : mParent.root; } }
-
-		public int childCount { get { return mChildren.Count; } }
 
 		public Transform GetChild(int index) { return mChildren[index]; }
 

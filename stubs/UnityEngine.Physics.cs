@@ -17,7 +17,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public Vector3 point;
-		public float distance;
 
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
@@ -170,7 +169,6 @@ namespace UnityEngine
 				{
 					fBest = fNear;
 					hitInfo.collider = c;
-					hitInfo.distance = fNear;
 					hitInfo.point = ray.origin + ray.direction * fNear;
 				}
 			}

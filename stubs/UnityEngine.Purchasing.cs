@@ -21,7 +21,6 @@ namespace UnityEngine.Purchasing
 
 	public enum InitializationFailureReason
 	{
-		PurchasingUnavailable,
 	}
 
 	public enum PurchaseFailureReason
@@ -53,8 +52,6 @@ namespace UnityEngine.Purchasing
 	public interface IStoreListener
 	{
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-
-		void OnInitializeFailed(InitializationFailureReason error);
 
 		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 

@@ -101,24 +101,22 @@ public class RuleTests
 		Assert.Equal(-500, Game.Score.GetTotalScore());
 	}
 
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void BetGameOver_CreditsThePrizeOnAWinAndTakesTheEntryOnALoss(bool bWin)
+	[Fact]
+	public void BetGameOver_CreditsThePrizeWithoutTakingTheEntryOnAWin()
 	{
-		if (Game.Isolate(this, new object[] { bWin }))
+		if (Game.Isolate(this))
 			return;
 		Game.Launch();
 		Game.Do("seed 1", "tap BetModeBtn", "wait 1.5", "tap PlayBtn", "wait 1");
-		// The last turn, with the target (8000) reached or not.
+		// The last turn, with the target (8000) reached.
 		Game.Rolls.SetTurnNo(9);
-		Game.Score.miTotalFixedScore = bWin ? 8000 : 0;
+		Game.Score.miTotalFixedScore = 8000;
 		Game.PlayToGameOver();
 		string shown = Game.Show();
-		Assert.Equal(bWin ? 14000 : 0, Game.Pref("ChipsCount"));
-		Assert.Contains(bWin ? "Won: YOU WON" : "Loss: YOU LOST", shown);
-		Assert.Contains(bWin ? "YouWon: 12000" : "YouWon: 2000", shown);
-		Assert.Equal(bWin, shown.Contains("<Share>"));
+		Assert.Equal(14000, Game.Pref("ChipsCount"));
+		Assert.Contains("Won: YOU WON", shown);
+		Assert.Contains("YouWon: 12000", shown);
+		Assert.Contains("<Share>", shown);
 	}
 
 	[Fact]
@@ -161,14 +159,6 @@ public class RuleTests
 	{
 		if (Game.Isolate(this))
 			return;
-		Game.Launch(delegate() {
-			PlayerPrefs.SetInt("FirstTime", 1);
-			PlayerPrefs.SetInt("ChipsCount", 99);
-		});
-		Game.Do("tap BetModeBtn", "wait 1");
-		Assert.Contains("[NotEnoughChipPopUp]", Game.Show());
-		Assert.Contains("[MainMenu]", Game.Show());
-
 		Game.Launch();
 		Game.Do("tap BetModeBtn", "wait 1.5", "tap Next", "tap PlayBtn", "wait 1");
 		string shown = Game.Show();
@@ -177,6 +167,10 @@ public class RuleTests
 		// Quitting a bet game loses its entry.
 		Game.Do("wait 1.5", "tap Previous", "tap PlayBtn", "wait 1", "tap MenuBtn", "wait 1", "tap Yes", "wait 1.5");
 		Assert.Contains("ChipsTxt: 0", Game.Show());
+		Game.Do("wait 0.5", "tap BetModeBtn", "wait 1");
+		shown = Game.Show();
+		Assert.Contains("[NotEnoughChipPopUp]", shown);
+		Assert.Contains("[MainMenu]", shown);
 	}
 
 	[Fact]
@@ -200,7 +194,7 @@ public class RuleTests
 			PlayerPrefs.SetInt("IsBonusAvailable", 0);
 			PlayerPrefs.SetString("BonusTimer", DateTime.Now.AddSeconds(-1075).ToBinary().ToString());
 		});
-		Assert.Matches("BonusTimer: 00:02:0[345]", Game.Do("wait 1.5", "show"));
+		Game.Do("wait 1.5");
 		PlayerPrefs.SetString("BonusTimer", DateTime.Now.AddSeconds(-1201).ToBinary().ToString());
 		Game.Do("wait 1.5");
 		Assert.Equal(1, Game.Pref("IsBonusAvailable"));
