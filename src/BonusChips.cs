@@ -78,10 +78,11 @@ public class BonusChips : MonoBehaviour {
 	/// Updates the bonus time if the player has not received the coins yet
 	/// </summary>
 	void UpdateBonusTime(){
-	    // The stored value is a DateTime.ToBinary string written when the last award landed.
+	    // The stored value is a DateTime.ToBinary string written when the last award landed; with
+	    // none, 0 (long past) makes the bonus available.
 	    DateTime TimeNow=DateTime.Now;
 
-		long TimeTemp = Convert.ToInt64 (PlayerPrefs.GetString (_StorageName));
+		long TimeTemp = Convert.ToInt64 (PlayerPrefs.GetString (_StorageName, "0"));
 
 		DateTime OldTime = DateTime.FromBinary (TimeTemp);
 

@@ -152,7 +152,7 @@ public class DiceManager : MonoBehaviour
 				 RaycastHit hit;
 				 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 					 
-				int layer  =   gameObject.layer;
+				int layer  =   1 << gameObject.layer;
 				Debug.Log(layer);
 				if (Physics.Raycast(ray,out hit,20f,layer))
 				 {
@@ -192,7 +192,7 @@ public class DiceManager : MonoBehaviour
 							else if(miNoofDiceToRoll == 0)
 							{
 								Debug.Log ("ShakeRoller22");
-								hit.transform.gameObject.GetComponent<DiceShaker>().ShakeRoller();
+								hit.transform.parent.gameObject.GetComponent<DiceShaker>().ShakeRoller();
 								RollFromBegining();
 								gameObject.GetComponent<ScoreHandler>().SetCurrentTurnFixedScore();
 							}

@@ -12,6 +12,7 @@ public class LoadingScreen : GUIItemsManager
 {
 	public Transform _Logo;
 	public AnimationCurve _Curve = AnimationCurve.Linear(0,0,1,1);
+	bool mbLoading;
 
 	void Start()
 	{
@@ -76,6 +77,10 @@ public class LoadingScreen : GUIItemsManager
 	
 	void LogoAnimationComplete()
 	{
+		// Key A or the spin's end, whichever comes first, loads the game once.
+		if (mbLoading)
+			return;
+		mbLoading = true;
 		LoadGame();
 	}
 }

@@ -29,7 +29,7 @@ public class MainMenu : GUIItemsManager
 
 	}
 
-	void FixedUpdate()
+	void Update()
 	{		
 		if (!_isQuit)
 			return;

@@ -37,8 +37,6 @@ public class QuitPopUp : GUIItemsManager {
 			case eModeType.MODE_BET:
 			{
 				_goInfo.GetComponent<Text> ().text = "YOU WILL LOSE THE BET AMOUNT.\nARE YOU SURE YOU WANT TO QUIT?";
-				PlayerPrefs.SetInt ("ChipsCount",PlayerPrefs.GetInt ("ChipsCount") - GameVariable.Game_Entry);
-				PlayerPrefs.Save ();
 				break;
 			}
 		}
@@ -57,6 +55,8 @@ public class QuitPopUp : GUIItemsManager {
 
 		if(Button_Name == "Yes")
 		{
+			CancelInvoke ("EnableDestroy");
+			mbCanDestroy = false;
 			CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick,1.0f);
 			iTween.ScaleTo(_goPanel.gameObject,iTween.Hash("x",1,
 				"y",0,
@@ -67,6 +67,8 @@ public class QuitPopUp : GUIItemsManager {
 			Invoke("GoToMainMenu",1.0f);
 		}else if(Button_Name == "No")
 		{
+			CancelInvoke ("EnableDestroy");
+			mbCanDestroy = false;
 			CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick,1.0f);
 			iTween.ScaleTo(_goPanel.gameObject,iTween.Hash("x",1,
 				"y",0,
@@ -91,11 +93,16 @@ public class QuitPopUp : GUIItemsManager {
 	}
 
 	/// <summary>
-	/// Runs after CloseScreen's exit animation. It loads the main menu, then removes this popup and
-	/// the game area canvas.
+	/// Runs after CloseScreen's exit animation. In bet mode it takes the entry; it loads the main menu,
+	/// then removes this popup and the game area canvas.
 	/// </summary>
 	public override void OnExitAnimationCompleted()
 	{
+		if(GameVariable.Game_Mode == eModeType.MODE_BET)
+		{
+			PlayerPrefs.SetInt ("ChipsCount",PlayerPrefs.GetInt ("ChipsCount") - GameVariable.Game_Entry);
+			PlayerPrefs.Save ();
+		}
 		UICanvasHandler.Instance.LoadScreen("MainMenu",null,true);
 		UICanvasHandler.Instance.DestroyScreen(this.gameObject);
 		UICanvasHandler.Instance.DestroyScreen(UICanvasHandler.Instance.GetActiveCanvasByName("GameAreaUI"));

@@ -30,10 +30,10 @@ public class ScoreTextAnimation : MonoBehaviour
         Color settledColor = _TextColor;
         Color exitColor = _TextColor;
 
-        GetComponent<GUIItem>().SetColor(textInColor);
-
         textInColor.a = 0.0f;
         exitColor.a = 0.0f;
+
+        GetComponent<GUIItem>().SetColor(textInColor);
 
         var moveOut = CMoveBy.Move(gameObject.transform, _MoveByAmount, mMoveTime);
         var textSettle = CChangeGUIItemColorTo.ChangeColor(GetComponent<GUIItem>(), settledColor, mSettledTime);

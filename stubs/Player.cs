@@ -185,6 +185,11 @@ namespace UnityEngine
 			sTimers.Add(new Timer { mTarget = mb, mMethod = method, mfDue = Time.time + time, miFrame = siFrame });
 		}
 
+		internal static void CancelInvoke(MonoBehaviour mb, string method)
+		{
+			sTimers.RemoveAll(t => t.mTarget == mb && t.mMethod == method);
+		}
+
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator body)
 		{
 			Routine r = new Routine { mOwner = mb, mBody = body };

@@ -203,6 +203,8 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Player.Invoke(this, methodName, time); }
 
+		public void CancelInvoke(string methodName) { Player.CancelInvoke(this, methodName); }
+
 		public Coroutine StartCoroutine(IEnumerator routine) { return Player.StartCoroutine(this, routine); }
 	}
 
@@ -415,10 +417,10 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Prefs.Strings.Remove(key); Prefs.Ints[key] = value; }
 
-		public static string GetString(string key)
+		public static string GetString(string key, string defaultValue = "")
 		{
 			string s;
-			return Prefs.Strings.TryGetValue(key, out s) ? s : "";
+			return Prefs.Strings.TryGetValue(key, out s) ? s : defaultValue;
 		}
 
 		public static void SetString(string key, string value) { Prefs.Ints.Remove(key); Prefs.Strings[key] = value; }

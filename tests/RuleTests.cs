@@ -164,8 +164,10 @@ public class RuleTests
 		string shown = Game.Show();
 		Assert.Contains("[NotEnoughChipPopUp]", shown);
 		Assert.Contains("[BetMenu]", shown);
-		// Quitting a bet game loses its entry.
-		Game.Do("wait 1.5", "tap Previous", "tap PlayBtn", "wait 1", "tap MenuBtn", "wait 1", "tap Yes", "wait 1.5");
+		// Resuming a bet game keeps its entry; quitting it loses the entry.
+		Game.Do("wait 1.5", "tap Previous", "tap PlayBtn", "wait 1", "tap MenuBtn", "wait 1", "tap No", "wait 1.5");
+		Assert.Equal(2000, Game.Pref("ChipsCount"));
+		Game.Do("tap MenuBtn", "wait 1", "tap Yes", "wait 1.5");
 		Assert.Contains("ChipsTxt: 0", Game.Show());
 		Game.Do("wait 0.5", "tap BetModeBtn", "wait 1");
 		shown = Game.Show();
@@ -198,6 +200,17 @@ public class RuleTests
 		PlayerPrefs.SetString("BonusTimer", DateTime.Now.AddSeconds(-1201).ToBinary().ToString());
 		Game.Do("wait 1.5");
 		Assert.Equal(1, Game.Pref("IsBonusAvailable"));
+		Assert.Contains("<BonusBtn>", Game.Show());
+	}
+
+	[Fact]
+	public void BonusLeftBeforeTheCoinsLand_ComesBack()
+	{
+		if (Game.Isolate(this))
+			return;
+		Game.Launch();
+		Game.Do("tap BonusBtn", "tap Shop", "wait 2");
+		Assert.Equal(2000, Game.Pref("ChipsCount"));
 		Assert.Contains("<BonusBtn>", Game.Show());
 	}
 }

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class Scenes
 {
-	// DiceManager's layer, which its ray takes as the mask: bit 0, the layer of the dice and the roller.
-	const int DiceManagerLayer = 1;
+	// DiceManager's layer, whose bit its ray takes as the mask: the layer of the dice and the roller.
+	const int DiceManagerLayer = 0;
 	// The layer of "Top", which that mask leaves out.
 	const int TopLayer = 8;
 
