@@ -213,7 +213,7 @@ public class BetGameOver : GUIItemsManager
 			iPostitive = 0;
 			finalScore = "-" + pCoinCount;
 		}
-		GameObject ScoreAnim = (GameObject)Instantiate (_ScoreText);
+		GameObject ScoreAnim = Instantiate (_ScoreText);
 		ScoreAnim.transform.SetParent (_goChipsTxt.transform);
 		ScoreAnim.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 		ScoreAnim.transform.position = new Vector3 (_goChipsTxt.transform.position.x, _goChipsTxt.transform.position.y-iPostitive, _goChipsTxt.transform.position.z);

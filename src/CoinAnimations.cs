@@ -51,7 +51,7 @@ public class CoinAnimations : MonoBehaviour {
 		float r = 0;
 		float steps = 0.3f;
 		for (int i=0; i<_CoinCount; i++) {	
-			GameObject _Coin = (GameObject)GameObject.Instantiate (_Coins);
+			GameObject _Coin = GameObject.Instantiate (_Coins);
 			mCenterPosition = GetComponent<RectTransform> ().position;
 			// Each coin sits 0.3 units from the centre at angle r; e.g. 90 degrees gives (cx,
 			// cy+0.3).
@@ -158,7 +158,7 @@ public class CoinAnimations : MonoBehaviour {
 		if (mIndex == _CoinCount) {
 			
 			//Animate the score text
-			GameObject _ScoreTextObj = (GameObject)GameObject.Instantiate(_ScoreText);
+			GameObject _ScoreTextObj = GameObject.Instantiate(_ScoreText);
 			_ScoreTextObj.transform.SetParent(_Shop.transform);
 			_ScoreTextObj.transform.localScale=new Vector3(1,1,1);
 			// Placed one unit below the shop, then moved up by one.

@@ -214,7 +214,7 @@ public class Dice : MonoBehaviour
     
     public int GetDiceNo()
     {
-        return (int) miDiceNo;
+        return miDiceNo;
     }
 
     void OnCollisionStay(Collision collision)

@@ -48,7 +48,7 @@ public class DiceManager : MonoBehaviour
 		mbFreeRoll = false;
 		mbGameOver = false;
 		CreateDice();
-		mgoRoller = Instantiate(_goRoller) as GameObject;
+		mgoRoller = Instantiate(_goRoller);
 	}
 
 	public void SetTileManager(GameObject goTileManager)
@@ -62,7 +62,7 @@ public class DiceManager : MonoBehaviour
 		if (mgoPopUp == null) 
 		{
 			CEffectsPlayer.Instance.Play (Common.SFX_PopUp, 1.0f);
-			mgoPopUp = Instantiate(goPopUp) as GameObject;
+			mgoPopUp = Instantiate(goPopUp);
 		}
 	}
 	
@@ -71,7 +71,7 @@ public class DiceManager : MonoBehaviour
 		miNoofDiceToRoll = 6;
 		for(int i = 0; i < 6 ;i++)
 		{
-			GameObject dice = Instantiate(_goDice) as GameObject;
+			GameObject dice = Instantiate(_goDice);
 			dice.transform.parent = transform;
 			mgoDiceArray[i] = dice;
 		}
@@ -455,7 +455,7 @@ public class DiceManager : MonoBehaviour
 			
 			for(int j = 0; j < stPair.Count; j++)
 			{
-				Debug.Log((int)stPair[j].iPairType + "  " + stPair[j].iPairValue);
+				Debug.Log(stPair[j].iPairType + "  " + stPair[j].iPairValue);
 			}
 			//if stPair is empty end -------------------------
 		}

@@ -84,7 +84,7 @@ public class GameAreaScores : MonoBehaviour
             {
                 strValue = "Farkle -500";
 
-                GameObject goScoreText = (GameObject)Instantiate(_ScoreText);
+                GameObject goScoreText = Instantiate(_ScoreText);
                 goScoreText.transform.SetParent(_goTotalScore.transform);
                 goScoreText.transform.localScale = new Vector3(1f, 1f, 1f);
                 goScoreText.transform.position = new Vector3(_goTotalScore.transform.position.x, _goTotalScore.transform.position.y, _goTotalScore.transform.position.z);

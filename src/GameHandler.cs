@@ -15,7 +15,7 @@ public class GameHandler : MonoBehaviour
     public void LoadGameplay()
     {
         UnloadGameplay();
-        mgoGameplayHandler = (GameObject)Instantiate(_goGameplayHandler);
+        mgoGameplayHandler = Instantiate(_goGameplayHandler);
     }
     public void UnloadGameplay()
     {

@@ -15,11 +15,11 @@ public class GameplayHandler : MonoBehaviour
 	}
     private void LoadGame()
     {
-        mgoBg = (GameObject)Instantiate(_goBg);
-        mgoDiceManager = (GameObject)Instantiate(_goDiceManager);
+        mgoBg = Instantiate(_goBg);
+        mgoDiceManager = Instantiate(_goDiceManager);
 
         mgoDiceManager.transform.position = new Vector3(0f, -10000f, 0f);
-        mgoTileManager = (GameObject)Instantiate(_goTileManager);
+        mgoTileManager = Instantiate(_goTileManager);
         mgoDiceManager.GetComponent<DiceManager>().SetTileManager(mgoTileManager);
         mgoTileManager.GetComponent<TileManager>().SetDiceManager(mgoDiceManager);
 

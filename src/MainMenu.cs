@@ -162,7 +162,7 @@ public class MainMenu : GUIItemsManager
 		PlayerPrefs.SetInt ("ChipsCount",PlayerPrefs.GetInt ("ChipsCount") + amount);
 		PlayerPrefs.Save();
 		// Set before InitCoinAnimation so the chip label refreshes only when the coins finish.
-		_goFreeChips.GetComponent<CoinAnimations> ()._AnimationCallback = new CoinAnimations.CallBackFromAnimation (AnimationCompleteCallBack);
+		_goFreeChips.GetComponent<CoinAnimations> ()._AnimationCallback = AnimationCompleteCallBack;
 		_goFreeChips.GetComponent<CoinAnimations> ()._ScoreCount = amount;
 		_goFreeChips.GetComponent<CoinAnimations> ().InitCoinAnimation ();
 	}

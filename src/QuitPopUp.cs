@@ -18,7 +18,7 @@ public class QuitPopUp : GUIItemsManager {
 	// Use this for initialization
 	void Start () {
 		Init ();
-		CEffectsPlayer.Instance.Play (global::Common.SFX_PopUp,1.0f);
+		CEffectsPlayer.Instance.Play (Common.SFX_PopUp,1.0f);
 		// The panel tweens to full scale after 0.2 s over 0.5 s, so it is fully open at 0.7 s.
 		iTween.ScaleTo (_goPanel.gameObject,iTween.Hash("x",1,
 			"y",1,
@@ -57,7 +57,7 @@ public class QuitPopUp : GUIItemsManager {
 		{
 			CancelInvoke ("EnableDestroy");
 			mbCanDestroy = false;
-			CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick,1.0f);
+			CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick,1.0f);
 			iTween.ScaleTo(_goPanel.gameObject,iTween.Hash("x",1,
 				"y",0,
 				"z",1,
@@ -69,7 +69,7 @@ public class QuitPopUp : GUIItemsManager {
 		{
 			CancelInvoke ("EnableDestroy");
 			mbCanDestroy = false;
-			CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick,1.0f);
+			CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick,1.0f);
 			iTween.ScaleTo(_goPanel.gameObject,iTween.Hash("x",1,
 				"y",0,
 				"z",1,
@@ -116,7 +116,7 @@ public class QuitPopUp : GUIItemsManager {
 		// Cleared at once so a second back press during the collapse cannot queue another
 		// DestroyScreen.
 		mbCanDestroy = false;
-		CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick,1.0f);
+		CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick,1.0f);
 		iTween.ScaleTo(_goPanel.gameObject,iTween.Hash("x",1,
 			"y",0,
 			"z",1,

@@ -5,7 +5,7 @@ public class RulePopUp : GUIItemsManager {
 	// Use this for initialization
 	void Start () {
 		Init ();
-		CEffectsPlayer.Instance.Play (global::Common.SFX_PopUp,1.0f);
+		CEffectsPlayer.Instance.Play (Common.SFX_PopUp,1.0f);
 	}
 	
 	// Update is called once per frame
@@ -25,7 +25,7 @@ public class RulePopUp : GUIItemsManager {
 	/// </summary>
 	public override void OnBackButton()
 	{
-		CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick,1.0f);
+		CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick,1.0f);
 		UICanvasHandler.Instance.DestroyScreen(this.gameObject);
 
 		GameVariable.GameState = eGameState.GAME_STATE_PLAY;

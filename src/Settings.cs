@@ -32,7 +32,7 @@ public class Settings : GUIItemsManager {
 
 			case "BackButton":
 			{
-				CEffectsPlayer.Instance.Play (global::Common.SFX_ButtonClick,1.0f);
+				CEffectsPlayer.Instance.Play (Common.SFX_ButtonClick,1.0f);
 				// OnScreenClosed reads ScreenName after the close animation, so it must be set
 				// before CloseScreen.
 				ScreenName = "MainMenu";
@@ -42,14 +42,14 @@ public class Settings : GUIItemsManager {
 
 			case "CreditsBtn":
 			{
-				CEffectsPlayer.Instance.Play (global::Common.SFX_ButtonClick,1.0f);
+				CEffectsPlayer.Instance.Play (Common.SFX_ButtonClick,1.0f);
 				ScreenName = "CreditPage";
 				UICanvasHandler.Instance.CloseScreen(transform.gameObject.name,OnScreenClosed,true);
 				break;
 			}
 		case "SoundBtn":
 			{
-				CEffectsPlayer.Instance.Play (global::Common.SFX_ButtonClick,1.0f);
+				CEffectsPlayer.Instance.Play (Common.SFX_ButtonClick,1.0f);
                 // The button advances its own visual state, and SetSound then flips the mute flag,
                 // one step each per click.
                 GUIToggleButton element = (GUIToggleButton)item;
@@ -60,7 +60,7 @@ public class Settings : GUIItemsManager {
 			}
 		case "MusicBtn":
 			{
-				CEffectsPlayer.Instance.Play (global::Common.SFX_ButtonClick,1.0f);
+				CEffectsPlayer.Instance.Play (Common.SFX_ButtonClick,1.0f);
 				GUIToggleButton element = (GUIToggleButton)item;
 				element.onNextButton(null);
 				 
@@ -115,7 +115,7 @@ public class Settings : GUIItemsManager {
 			return;
 		}
 		
-		CEffectsPlayer.Instance.Play (global::Common.SFX_ButtonClick,1.0f);
+		CEffectsPlayer.Instance.Play (Common.SFX_ButtonClick,1.0f);
 
 		ScreenName = "MainMenu";
 		UICanvasHandler.Instance.CloseScreen (transform.gameObject.name, OnScreenClosed, true);

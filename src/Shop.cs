@@ -84,7 +84,7 @@ public class Shop : GUIItemsManager,IPurchaser {
         {
             case "BuyButton_1":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     OnBuy(1);
 
                     break;
@@ -92,7 +92,7 @@ public class Shop : GUIItemsManager,IPurchaser {
 
             case "BuyButton_2":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     OnBuy(2);
 
                     break;
@@ -100,33 +100,33 @@ public class Shop : GUIItemsManager,IPurchaser {
 
             case "BuyButton_3":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     OnBuy(3);
                     break;
                 }
 
             case "BuyButton_4":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     OnBuy(4);
 
                     break;
                 }
             case "BuyButton_5":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     OnBuy(5);
                     break;
                 }
             case "BuyButton_6":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     OnBuy(6);
                     break;
                 }
             case "RemoveAds":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     Purchaser.Instance.BuyNonConsumable("com.lorvador.farkle.removeads", this);
                     break;
                 }
@@ -140,13 +140,13 @@ public class Shop : GUIItemsManager,IPurchaser {
                     // leaves the button without effect.
                     if (PlayerPrefs.GetInt("PrevScreen") == 1)
                     {
-                        CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                        CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                         NextScreen = "MainMenu";
                         UICanvasHandler.Instance.CloseScreen(transform.gameObject.name, OnScreenClosed, true);
                     }
                     else if (PlayerPrefs.GetInt("PrevScreen") == 2)
                     {
-                        CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                        CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                         NextScreen = "BetMenu";
                         UICanvasHandler.Instance.CloseScreen(transform.gameObject.name, OnScreenClosed, true);
                     }
@@ -155,7 +155,7 @@ public class Shop : GUIItemsManager,IPurchaser {
                 }
             case "FreeChipsBtn":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     // VideoReward receives the chip amount the ad helper passes when the reward is
                     // granted.
                     CAdmobHelper.Instance.ShowRewardedAd(VideoReward);
@@ -163,7 +163,7 @@ public class Shop : GUIItemsManager,IPurchaser {
                 }
             case "Previous":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     // Two pages only: 0 is the left end and 1 the right. Only the button toward
                     // the other end stays enabled.
                     _goScrollRect.horizontalNormalizedPosition = 0;
@@ -173,7 +173,7 @@ public class Shop : GUIItemsManager,IPurchaser {
                 }
             case "Next":
                 {
-                    CEffectsPlayer.Instance.Play(global::Common.SFX_ButtonClick, 1.0f);
+                    CEffectsPlayer.Instance.Play(Common.SFX_ButtonClick, 1.0f);
                     _goScrollRect.horizontalNormalizedPosition = 1;
                     _NextButton.interactable = false;
                     _PreviousButton.interactable = true;
@@ -281,7 +281,7 @@ public class Shop : GUIItemsManager,IPurchaser {
 			return;
 		}
 
-		CEffectsPlayer.Instance.Play (global::Common.SFX_ButtonClick,1.0f);
+		CEffectsPlayer.Instance.Play (Common.SFX_ButtonClick,1.0f);
 
 		// Same PrevScreen mapping as HomeBtn.
 		if (PlayerPrefs.GetInt ("PrevScreen") == 1) {

@@ -55,7 +55,7 @@ public class TileManager : MonoBehaviour
 			// at 0 on every row.
 			for (int j=i; j<6; j++) 
 			{
-				GameObject goTile =(GameObject)Instantiate(_goTile);
+				GameObject goTile =Instantiate(_goTile);
 				goTile.transform.position=tempInitVector;
 				goTile.GetComponent<Tile>().TileIndex=new Vector2 (i,j-i);
 				goTile.GetComponent<Tile>().TileArrNo=iIndex;

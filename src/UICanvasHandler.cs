@@ -40,7 +40,7 @@ public class UICanvasHandler : MonoBehaviour
 	public void LoadScreen(string strName, System.Action callback = null, bool bAnimate = false)
 	{
 		GameObject goPrefab = System.Array.Find(_Screens, s => s.name == strName);
-		GameObject goScreen = (GameObject)Instantiate(goPrefab);
+		GameObject goScreen = Instantiate(goPrefab);
 		goScreen.name = strName;
 		goScreen.transform.SetParent(transform, false);
 		mgoScreens.Add(goScreen);
