@@ -117,13 +117,12 @@ public class BetGameOver : GUIItemsManager
 
 	void VideoReward(int amount)
 	{
-		int iScoreCount = amount;
 		// Adds the reward straight to the saved chips; the animation only redraws the text when it
 		// ends.
-		PlayerPrefs.SetInt ("ChipsCount", PlayerPrefs.GetInt ("ChipsCount") + iScoreCount);
+		PlayerPrefs.SetInt ("ChipsCount", PlayerPrefs.GetInt ("ChipsCount") + amount);
 		PlayerPrefs.Save ();
 		_goFreeChips.GetComponent<CoinAnimations> ()._AnimationCallback = AnimationCompleteCallBack;
-		_goFreeChips.GetComponent<CoinAnimations> ()._ScoreCount = iScoreCount;
+		_goFreeChips.GetComponent<CoinAnimations> ()._ScoreCount = amount;
 		_goFreeChips.GetComponent<CoinAnimations> ().InitCoinAnimation ();
 	}
 

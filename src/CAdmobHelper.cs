@@ -76,13 +76,10 @@ public class CAdmobHelper : MonoBehaviour
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
-
         if (mRewardCallback != null)
         {
             // The reward amount is truncated, so 2.9 passes 2.
-            mRewardCallback((int)amount);
+            mRewardCallback((int)args.Amount);
         }
     }
 

@@ -124,10 +124,9 @@ public class ScoreHandler : MonoBehaviour
             }
             else
             {
-                int   iLooseAmount = iBetAmount;
-                PlayerPrefs.SetInt("WonChips", -iLooseAmount);
+                PlayerPrefs.SetInt("WonChips", -iBetAmount);
                 PlayerPrefs.Save();
-                Debug.Log("LostChips" + iLooseAmount);
+                Debug.Log("LostChips" + iBetAmount);
             }
             NextScreen = "BetGameOver";
             UICanvasHandler.Instance.CloseScreen("GameAreaUI", OnScreenClosed, true);

@@ -32,7 +32,6 @@ namespace GoogleMobileAds.Api
 
 	public class Reward : EventArgs
 	{
-		public string Type { get; set; }
 		public double Amount { get; set; }
 	}
 
@@ -120,7 +119,7 @@ namespace GoogleMobileAds.Api
 				return;
 			Debug.Log("[Ads] rewarded video shown: " + mId);
 			if (OnAdRewarded != null)
-				OnAdRewarded(this, new Reward { Type = "chips", Amount = RewardAmount });
+				OnAdRewarded(this, new Reward { Amount = RewardAmount });
 		}
 	}
 }
