@@ -54,7 +54,7 @@ public class Common
 			
 			PlayerPrefs.SetInt ("DailyBonus",1);
 			PlayerPrefs.SetInt ("ChipsCount",2000);
-			PlayerPrefs.SetInt ("GameMode",(int)eModeType.e_TARGET_SCORE);
+			PlayerPrefs.SetInt ("GameMode",(int)eModeType.MODE_NORMAL);
 			PlayerPrefs.SetInt ("HighScore",0);	
 			PlayerPrefs.SetInt ("IsBonusAvailable",1);	//enabling boxes
 			PlayerPrefs.SetInt ("RateCount",4);

@@ -60,7 +60,7 @@ public class GameAreaScores : MonoBehaviour
     public void SetTopScore()
     {
         string strText = string.Empty;
-        if(PlayerPrefs.GetInt("GameMode") == 1)
+        if(PlayerPrefs.GetInt("GameMode") == (int)eModeType.MODE_NORMAL)
         {
             strText = "Best : " + PlayerPrefs.GetInt("HighScore");
             _goBetAmount.GetComponent<Text>().text = string.Empty;

@@ -70,7 +70,7 @@ public class MainMenu : GUIItemsManager
 			BGLoader._Instance.LoadBG ();
 			NextScreen = "GameAreaUI";
 			// GameMode is stored as 1 for free mode and 2 for betting mode.
-			PlayerPrefs.SetInt ("GameMode", 1);
+			PlayerPrefs.SetInt ("GameMode", (int)eModeType.MODE_NORMAL);
 			PlayerPrefs.Save();
 			// Gameplay loads before the menu closes, and the HUD screen follows in OnScreenClosed.
 			GameObject.Find("GameHandler").GetComponent<GameHandler>().LoadGameplay();
@@ -82,7 +82,7 @@ public class MainMenu : GUIItemsManager
 		case "BetModeBtn":
 		{
 			CEffectsPlayer.Instance.Play (Common.SFX_ButtonClick, 1.0f);
-			PlayerPrefs.SetInt ("GameMode", 2);
+			PlayerPrefs.SetInt ("GameMode", (int)eModeType.MODE_BET);
 			PlayerPrefs.Save();
 			// Betting needs at least 100 chips. With 99 or fewer, a popup appears and the menu
 			// stays open. GameMode is saved as 2 either way.

@@ -106,12 +106,12 @@ public class ScoreHandler : MonoBehaviour
     }
     void OnGameOver()
     {
-        if (PlayerPrefs.GetInt("GameMode") == 1)
+        if (PlayerPrefs.GetInt("GameMode") == (int)eModeType.MODE_NORMAL)
         {
          NextScreen = "GameOver";
          UICanvasHandler.Instance.CloseScreen("GameAreaUI", OnScreenClosed, true);
         }
-        else if (PlayerPrefs.GetInt("GameMode") == 2)
+        else if (PlayerPrefs.GetInt("GameMode") == (int)eModeType.MODE_BET)
         {
             int iBetAmount = GameVariable.Game_Entry;
             int iPrizeAmount = GameVariable.Game_Prize;
