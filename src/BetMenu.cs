@@ -284,35 +284,35 @@ public class BetMenu : GUIItemsManager {
 
         if (lChipsCount >= 4000)
         {
-            _ScrollSnapper.SetPageIndex(6);
+            _ScrollSnapper.SetPageIndex((int)eBetType.BET_DOUBLE_CHIPS);
         }
         else if(lChipsCount >= 3000)
         {
-            _ScrollSnapper.SetPageIndex(5);
+            _ScrollSnapper.SetPageIndex((int)eBetType.BET_HIDEOUT_CAFE);
         }
         else if (lChipsCount >= 2500)
         {
-            _ScrollSnapper.SetPageIndex(4);
+            _ScrollSnapper.SetPageIndex((int)eBetType.BET_VEGAS_CASINO);
         }
         else if (lChipsCount >= 2000)
         {
-            _ScrollSnapper.SetPageIndex(3);
+            _ScrollSnapper.SetPageIndex((int)eBetType.BET_TOKYO_CITY);
         }
         else if (lChipsCount >= 1500)
         {
-            _ScrollSnapper.SetPageIndex(2);
+            _ScrollSnapper.SetPageIndex((int)eBetType.BET_BEACH_HOUSE);
         }
         else if (lChipsCount >= 1000)
         {
-            _ScrollSnapper.SetPageIndex(1);
+            _ScrollSnapper.SetPageIndex((int)eBetType.BET_DOWNTOWN);
         }
         else if (lChipsCount >= 500)
         {
-            _ScrollSnapper.SetPageIndex(0);
+            _ScrollSnapper.SetPageIndex((int)eBetType.BET_WINTER_CLUB);
         }
         else
         {
-            _ScrollSnapper.SetPageIndex(6);
+            _ScrollSnapper.SetPageIndex((int)eBetType.BET_DOUBLE_CHIPS);
         }
     }
 
