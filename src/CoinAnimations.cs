@@ -48,27 +48,27 @@ public class CoinAnimations : MonoBehaviour {
 
 		Debug.Log ("CREATE COINS");
 
-		float r = 0;
-		float steps = 0.3f;
+		float angle = 0;
+		float radius = 0.3f;
 		for (int i=0; i<_CoinCount; i++) {	
 			GameObject _Coin = GameObject.Instantiate (_Coins);
 			mCenterPosition = GetComponent<RectTransform> ().position;
-			// Each coin sits 0.3 units from the centre at angle r; e.g. 90 degrees gives (cx,
+			// Each coin sits 0.3 units from the centre at its angle; e.g. 90 degrees gives (cx,
 			// cy+0.3).
-			_Coin.transform.position = getPositionForCoins (steps, r);
+			_Coin.transform.position = getPositionForCoins (radius, angle);
 			_Coin.transform.SetParent (this.transform);
 			// Starts invisible; doCoinAnimations scales it up to the prefab's own scale.
 			_Coin.transform.localScale = new Vector3 (0, 0, 0);
 			
 			_Coin.GetComponent<BezierCurve> ().setDestination (_Shop.transform.position);
-			_Coin.GetComponent<BezierCurve> ().setControlPoints (getControlPointSign (r) * 0.2f,
-			                                                     getControlPointSign (r) * 0.5f);
+			_Coin.GetComponent<BezierCurve> ().setControlPoints (getControlPointSign (angle) * 0.2f,
+			                                                     getControlPointSign (angle) * 0.5f);
 			
 			_Coin.GetComponent<BezierCurve> ()._Callback=AnimationCompleteCallback;
 			
 			mCoinsArray.Add (_Coin.gameObject);			
 			// Integer division: 6 coins step 60 degrees, 7 coins step 51.
-			r += 360/_CoinCount;
+			angle += 360/_CoinCount;
 		}
 		
 		doCoinAnimations ();

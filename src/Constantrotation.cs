@@ -10,15 +10,15 @@ public class Constantrotation : MonoBehaviour
 	{
 		// Spins 720 degrees back to zero over 3 s; the final true argument is passed to the
 		// framework as given.
-		CRotateFromTo Action1 = CRotateFromTo.Rotate(transform,new Vector3 (720.0f,0.0f,0.0f),new Vector3 (0.0f,0.0f,0.0f),3.0f, true);		
+		CRotateFromTo Rotate = CRotateFromTo.Rotate(transform,new Vector3 (720.0f,0.0f,0.0f),new Vector3 (0.0f,0.0f,0.0f),3.0f, true);		
 		
 		// The linear default curve keeps the rotation speed constant; editing _Curve in the
 		// inspector changes the easing.
-		CEaseWRTCurve Eased = CEaseWRTCurve.EaseWith(Action1,_Curve);
+		CEaseWRTCurve Eased = CEaseWRTCurve.EaseWith(Rotate,_Curve);
 		
-		CActionSet C = CActionSet.CreateWithMainAction(Eased,null,CAnimationFramework.CAction.eActionUpdateMode.Update,CAnimationFramework.CAction.eActionTimeMode.FPSDependant);
+		CActionSet ActionSet = CActionSet.CreateWithMainAction(Eased,null,CAnimationFramework.CAction.eActionUpdateMode.Update,CAnimationFramework.CAction.eActionTimeMode.FPSDependant);
 		
-		CSharedActionsHandler.Instance.RunActionSet(C);
+		CSharedActionsHandler.Instance.RunActionSet(ActionSet);
 		
 		
 	

@@ -18,12 +18,12 @@ public class ScaleAnimation : MonoBehaviour {
 
         // Grows to 1.2 in 0.2 s, then returns to 1.0 in 0.2 s, for 0.4 s in total. Each half is
         // shaped by its own curve.
-        var preWalk = CScaleTo.Scale(gameObject.transform, new Vector3(1.2f, 1.2f, 1.2f), 0.2f);
-        var Run = CScaleTo.Scale(gameObject.transform, new Vector3(1.0f, 1.0f, 1.0f), 0.2f);
-        var easePreWalk = CEaseWRTCurve.EaseWith(preWalk, _Curve1);
-        var easeRun = CEaseWRTCurve.EaseWith(Run, _Curve2);
+        var grow = CScaleTo.Scale(gameObject.transform, new Vector3(1.2f, 1.2f, 1.2f), 0.2f);
+        var shrink = CScaleTo.Scale(gameObject.transform, new Vector3(1.0f, 1.0f, 1.0f), 0.2f);
+        var easeGrow = CEaseWRTCurve.EaseWith(grow, _Curve1);
+        var easeShrink = CEaseWRTCurve.EaseWith(shrink, _Curve2);
 
-        var seq = CSequence.SequenceWithActions(easePreWalk, easeRun);
+        var seq = CSequence.SequenceWithActions(easeGrow, easeShrink);
 
         // The completion handler clears the stored set, so a later trigger does not stop a set
         // that has already finished.
